@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Playables;
 
 /// <summary>
 /// Holds one BGM source and one SFX source; BGM play and pause ignore the mute setting, only sound

@@ -33,7 +33,7 @@ namespace SellaVan
             if (PopupInstance == null)
             {
                 // The popup is built only once. Later calls skip this block and reuse the same
-                // instance and component.
+                // instance.
                 PopupInstance = (GameObject)Instantiate(PopupPrefab, Vector3.zero, Quaternion.identity);
                 // Needs a scene object named exactly "Canvas". The popup is parented under it so
                 // Unity UI draws it.
@@ -42,8 +42,9 @@ namespace SellaVan
                 // Set after parenting so the zero offset is relative to the canvas, which centres
                 // the popup.
                 PopupInstance.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-                _generalPopup = PopupInstance.GetComponent<UIGeneralPopup>();
             }
+            // Taken from the instance whether it was built above or placed in the scene.
+            _generalPopup = PopupInstance.GetComponent<UIGeneralPopup>();
             // Both callbacks are overwritten on every show. Null is stored as given.
             _generalPopup.OnPositiveAction = callbackPositive;
             _generalPopup.OnNegativeAction = callbackNegative;
@@ -669,6 +670,10 @@ namespace SellaVan
 
         void OnLogoutClicked()
         {
+            GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+            ObscuredPrefs.SetInt("autologin", 0);
+            GooglePlayMenu.SetActive(false);
+            OnLogoutComplete();
         }
 
         /// <summary>
