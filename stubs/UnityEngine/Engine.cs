@@ -109,6 +109,7 @@ namespace UnityEngine
         {
             this.owner = owner;
             this.routine = routine;
+            running.Add(this);
         }
 
         /// <summary>
@@ -125,8 +126,6 @@ namespace UnityEngine
             }
             frame = Time.frameCount;
             dueAt = routine.Current is WaitForSeconds wait ? Time.now + wait.seconds : 0;
-            if (!running.Contains(this))
-                running.Add(this);
         }
 
         internal static void ResumeDue()
