@@ -44,15 +44,10 @@ public class ObjectPositionChange : MonoBehaviour {
     private void CalculateSpeed() {
         _speed.x = (TargetPosition.x - StartPosition.x) / AnimationTime;
         _speed.y = (TargetPosition.y - StartPosition.y) / AnimationTime;
-        // The direction flags are only ever set to true here; they are reset only after a run
-        // completes, so they decide which clamp bounds apply.
-        if (_speed.x >= 0) {
-            isGoingRight = true;
-        }
-
-        if (_speed.y >= 0) {
-            isGoingUp = true;
-        }
+        // The direction flags are set afresh for each run, so they decide which clamp bounds apply
+        // even after a run that was cut short.
+        isGoingRight = _speed.x >= 0;
+        isGoingUp = _speed.y >= 0;
     }
 
     /// <summary>
@@ -105,7 +100,7 @@ public class ObjectPositionChange : MonoBehaviour {
             yield return null;
         } while (thisTransform.anchoredPosition != TargetPosition);
 
-        // Reset so the next CalculateSpeed sees fresh flags.
+        // Cleared once the run has ended; the next CalculateSpeed sets both again.
         isGoingRight = false;
         isGoingUp = false;
         if (IsHide) {

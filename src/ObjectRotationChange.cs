@@ -40,16 +40,18 @@ public class ObjectRotationChange : MonoBehaviour {
         CalculateSpeed();
         yield return new WaitForSeconds(DelayStartTime);
         var thisTransform = GetComponent<RectTransform>();
+        // Kept here, since eulerAngles reads back within 0 to 360: 360 as 0, -90 as 270.
+        var angle = StartAngle;
         thisTransform.eulerAngles = new Vector3(thisTransform.eulerAngles.x, thisTransform.eulerAngles.y,
             StartAngle);
         do {
             // The step is clamped to TargetAngle so the loop ends on the frame that reaches it.
-            thisTransform.eulerAngles = new Vector3(thisTransform.eulerAngles.x, thisTransform.eulerAngles.y,
-                thisTransform.eulerAngles.z + _speed * Time.deltaTime >= TargetAngle
-                    ? TargetAngle
-                    : thisTransform.eulerAngles.z + _speed * Time.deltaTime);
+            angle = angle + _speed * Time.deltaTime >= TargetAngle
+                ? TargetAngle
+                : angle + _speed * Time.deltaTime;
+            thisTransform.eulerAngles = new Vector3(thisTransform.eulerAngles.x, thisTransform.eulerAngles.y, angle);
             yield return null;
-        } while (thisTransform.eulerAngles.z < TargetAngle);
+        } while (angle < TargetAngle);
 
         yield return new WaitForSeconds(DelayHideTime);
         gameObject.SetActive(false);

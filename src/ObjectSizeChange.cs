@@ -35,8 +35,8 @@ public class ObjectSizeChange : MonoBehaviour {
     }
 
     /// <summary>
-    /// Per-axis speeds are absolute, e.g. start (0,0) to (1,1) in 0.25 s gives 4 per second; the
-    /// direction comes from _isExpand.
+    /// Per-axis speeds are absolute, e.g. start (0,0) to (1,1) in 0.25 s gives 4 per second; x's
+    /// direction comes from _isExpand, and y moves towards its own target.
     /// </summary>
     private void CalculateSpeed() {
         _speed.x = Mathf.Abs((StartSize.x - TargetSize.x) / AnimationTime);
@@ -56,7 +56,7 @@ public class ObjectSizeChange : MonoBehaviour {
         yield return new WaitForSeconds(DelayStartTime);
         var thisTransform = GetComponent<RectTransform>();
         thisTransform.localScale = new Vector3(StartSize.x, StartSize.y, 1);
-        // Direction is chosen from the x axis alone; y follows the same branch.
+        // The branch is chosen from the x axis; y moves towards its target in either branch.
         _isExpand = StartSize.x < TargetSize.x ? true : false;
         if (_isExpand) {
             // Expand logic
@@ -67,11 +67,10 @@ public class ObjectSizeChange : MonoBehaviour {
                     thisTransform.localScale.x + _speed.x * Time.deltaTime >= TargetSize.x
                         ? TargetSize.x
                         : thisTransform.localScale.x + _speed.x * Time.deltaTime,
-                    thisTransform.localScale.y + _speed.y * Time.deltaTime >= TargetSize.y
-                        ? TargetSize.y
-                        : thisTransform.localScale.y + _speed.y * Time.deltaTime, thisTransform.localScale.z);
+                    Mathf.MoveTowards(thisTransform.localScale.y, TargetSize.y, _speed.y * Time.deltaTime),
+                    thisTransform.localScale.z);
                 yield return null;
-            } while (thisTransform.localScale.x < TargetSize.x);
+            } while (thisTransform.localScale.x < TargetSize.x || thisTransform.localScale.y != TargetSize.y);
         }
         else {
             // Compress logic
@@ -80,11 +79,10 @@ public class ObjectSizeChange : MonoBehaviour {
                     thisTransform.localScale.x - _speed.x * Time.deltaTime <= TargetSize.x
                         ? TargetSize.x
                         : thisTransform.localScale.x - _speed.x * Time.deltaTime,
-                    thisTransform.localScale.y - _speed.y * Time.deltaTime <= TargetSize.y
-                        ? TargetSize.y
-                        : thisTransform.localScale.y - _speed.y * Time.deltaTime, thisTransform.localScale.z);
+                    Mathf.MoveTowards(thisTransform.localScale.y, TargetSize.y, _speed.y * Time.deltaTime),
+                    thisTransform.localScale.z);
                 yield return null;
-            } while (thisTransform.localScale.x > TargetSize.x);
+            } while (thisTransform.localScale.x > TargetSize.x || thisTransform.localScale.y != TargetSize.y);
         }
 
         if (IsHide) {

@@ -52,6 +52,16 @@ public class AnimationTests
     }
 
     [Fact]
+    public void StarsTurnAFullCircleAndFromANegativeAngle()
+    {
+        string[] o = Run("call Stars0 SetRotationChange 1 0 0.5 0 360; call Stars1 SetRotationChange 1 0 0.5 -90 0; "
+            + "call AnimationHandler ClearLevelPlay; wait 0.5; show ClearMenu; wait 1.1; show ClearMenu");
+        // Halfway, -90 to 0 stands at -45, which reads back as 315.
+        Assert.StartsWith("Stars1: active, scale (1, 1), position (0, 0), angle 315", Seen(o[5], "Stars1"));
+        Assert.StartsWith("Stars0: inactive", Seen(o[7], "Stars0"));
+    }
+
+    [Fact]
     public void ShuffleShowsTheCardsGathersTheBacksOnCardZeroAndSpreadsThemBack()
     {
         string[] o = Run("call AnimationHandler ShuffleCard; wait 0.1; show GachaMenuOpen; wait 0.9; show GachaMenuOpen; click CardsOpen1; "
@@ -69,6 +79,14 @@ public class AnimationTests
         Assert.StartsWith("CardsClosed3: active, scale (1, 1), position (0, -150)", Seen(o[10], "CardsClosed3"));
         Assert.Equal("CardsOpen1 is not interactable\n", o[11]);
         Assert.Equal("", o[13]);
+    }
+
+    [Fact]
+    public void ABackCutShortWhileGatheringStillSpreadsBackToItsPlace()
+    {
+        // Card 1's back hides at about 3.33 s, before its move right onto card 0 ends at 3.4 s.
+        string[] o = Run("call AnimationHandler ShuffleCard; wait 3.12; call AnimationHandler OpenCard 1; wait 0.8; show CardsClosed1");
+        Assert.StartsWith("CardsClosed1: active, scale (0, 1), position (-200, 100)", Seen(o[5], "CardsClosed1"));
     }
 
     [Fact]

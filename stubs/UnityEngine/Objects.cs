@@ -166,7 +166,19 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Vector3 eulerAngles;
+        Vector3 angles;
+
+        /// <summary>
+        /// Read back as Unity reads it from the rotation, each angle in [0, 360): 360 gives 0 and
+        /// -90 gives 270.
+        /// </summary>
+        public Vector3 eulerAngles
+        {
+            get => angles;
+            set => angles = new Vector3(Degrees(value.x), Degrees(value.y), Degrees(value.z));
+        }
+
+        static float Degrees(float angle) => (angle % 360 + 360) % 360;
 
         public void SetParent(Transform parent)
         {

@@ -82,6 +82,14 @@ namespace UnityEngine
         {
             return value < min ? min : value > max ? max : value;
         }
+
+        /// <summary>
+        /// Moves current towards target by at most maxDelta, landing on target when it is that close.
+        /// </summary>
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            return Abs(target - current) <= maxDelta ? target : current + System.Math.Sign(target - current) * maxDelta;
+        }
     }
 
     public static class Random
