@@ -80,7 +80,7 @@ public class ObjectAlphaChange : MonoBehaviour
 
     // When start and target are equal, this is false and the fade-out loop does not run, so the
     // alpha simply stays at StartAlpha.
-    _isFadeIn = StartAlpha < TargetAlpha ? true : false;
+    _isFadeIn = StartAlpha < TargetAlpha;
 
     if (GetComponent<Image>() != null) {
       Image thisObject = GetComponent<Image>();

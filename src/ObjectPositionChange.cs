@@ -64,7 +64,7 @@ public class ObjectPositionChange : MonoBehaviour {
         var thisTransform = GetComponent<RectTransform>();
         // The start position is applied after the delay, so the object stays where it was while
         // waiting.
-        thisTransform.anchoredPosition = new Vector2(StartPosition.x, StartPosition.y);
+        thisTransform.anchoredPosition = StartPosition;
         Debug.Log("Button " + count + ", IsGoingRigt: " + isGoingRight + ", IsGoingUp: " + isGoingUp);
         // Each branch clamps between start and target in the order Mathf.Clamp expects (min, max),
         // so the last frame lands exactly on TargetPosition and the loop can exit on exact

@@ -57,7 +57,7 @@ public class ObjectSizeChange : MonoBehaviour {
         var thisTransform = GetComponent<RectTransform>();
         thisTransform.localScale = new Vector3(StartSize.x, StartSize.y, 1);
         // The branch is chosen from the x axis; y moves towards its target in either branch.
-        _isExpand = StartSize.x < TargetSize.x ? true : false;
+        _isExpand = StartSize.x < TargetSize.x;
         if (_isExpand) {
             // Expand logic
             do {

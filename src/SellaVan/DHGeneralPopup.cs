@@ -34,7 +34,7 @@ namespace SellaVan
             {
                 // The popup is built only once. Later calls skip this block and reuse the same
                 // instance.
-                PopupInstance = (GameObject)Instantiate(PopupPrefab, Vector3.zero, Quaternion.identity);
+                PopupInstance = Instantiate(PopupPrefab, Vector3.zero, Quaternion.identity);
                 // Needs a scene object named exactly "Canvas". The popup is parented under it so
                 // Unity UI draws it.
                 GameObject canvas = GameObject.Find("Canvas");
@@ -618,9 +618,9 @@ namespace SellaVan
             var customData = new Dictionary<string, object>();
             // IsContinue 0 reports a new game. Difficulty is sent as stored, 0 or 1. IsTimeAttack
             // is true only when IsOnTime is exactly 1.
-            customData.Add("IsNewGame", ObscuredPrefs.GetInt("IsContinue") == 0 ? true : false);
+            customData.Add("IsNewGame", ObscuredPrefs.GetInt("IsContinue") == 0);
             customData.Add("Difficulty", ObscuredPrefs.GetInt("Difficulty"));
-            customData.Add("IsTimeAttack", ObscuredPrefs.GetInt("IsOnTime") == 1 ? true : false);
+            customData.Add("IsTimeAttack", ObscuredPrefs.GetInt("IsOnTime") == 1);
             Analytics.CustomEvent(eventName, customData);
         }
 
