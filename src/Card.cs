@@ -19,8 +19,8 @@ public class Card : MonoBehaviour
     public Color hintColor;
     
     private Coroutine _co;
-    private ColorBlock cb1;
-    private ColorBlock cb2;
+    private ColorBlock hintColors;
+    private ColorBlock originalColors;
     private bool isHint;
     
     /// <summary>
@@ -42,14 +42,13 @@ public class Card : MonoBehaviour
         SetSelected(false);
         
 
-        // cb1 is the hint look, with every state in hintColor; cb2 keeps the button's original
-        // colors so the blink can restore them.
-        Color finalColor = hintColor;
-        cb1.pressedColor = finalColor;
-        cb1.highlightedColor = finalColor;
-        cb1.normalColor = finalColor;
-        cb1.colorMultiplier = 1f;
-        cb2 = gameObject.GetComponent<Button>().colors;
+        // The hint look has every state in hintColor; the button's original colors are kept so the
+        // blink can restore them.
+        hintColors.pressedColor = hintColor;
+        hintColors.highlightedColor = hintColor;
+        hintColors.normalColor = hintColor;
+        hintColors.colorMultiplier = 1f;
+        originalColors = gameObject.GetComponent<Button>().colors;
         isHint = false;
     }
 
@@ -108,9 +107,9 @@ public class Card : MonoBehaviour
     {
         do
         {
-            gameObject.GetComponent<Button>().colors = cb1;
+            gameObject.GetComponent<Button>().colors = hintColors;
             yield return new WaitForSeconds(0.5f);
-            gameObject.GetComponent<Button>().colors = cb2;
+            gameObject.GetComponent<Button>().colors = originalColors;
             yield return new WaitForSeconds(0.5f);
         } while (isHint);
     }

@@ -51,21 +51,21 @@ public class ObjectPositionChange : MonoBehaviour {
     }
 
     /// <summary>
-    /// count is only used in the log line to tell which instance is animating.
+    /// index is only used in the log line to tell which instance is animating.
     /// </summary>
-    public void Play(int count) {
+    public void Play(int index) {
         gameObject.SetActive(true);
-        StartCoroutine(PlayAnimation(count));
+        StartCoroutine(PlayAnimation(index));
     }
 
-    private IEnumerator PlayAnimation(int count) {
+    private IEnumerator PlayAnimation(int index) {
         CalculateSpeed();
         yield return new WaitForSeconds(DelayStartTime);
         var thisTransform = GetComponent<RectTransform>();
         // The start position is applied after the delay, so the object stays where it was while
         // waiting.
         thisTransform.anchoredPosition = StartPosition;
-        Debug.Log("Button " + count + ", IsGoingRigt: " + isGoingRight + ", IsGoingUp: " + isGoingUp);
+        Debug.Log("Button " + index + ", IsGoingRigt: " + isGoingRight + ", IsGoingUp: " + isGoingUp);
         // Each branch clamps between start and target in the order Mathf.Clamp expects (min, max),
         // so the last frame lands exactly on TargetPosition and the loop can exit on exact
         // equality.
